@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.IO;
-using FlatBuffers;
+using Google.FlatBuffers;
 using CameraShooting.Save;
 
 namespace CameraShooting {
@@ -44,7 +44,7 @@ namespace CameraShooting {
 
             // The builder fills its buffer from the end, so the finished data starts at
             // DataBuffer.Position and is builder.Offset bytes long; only that slice is written.
-            using (var ms = new MemoryStream(builder.DataBuffer.Data, builder.DataBuffer.Position, builder.Offset)) {
+            using (var ms = new MemoryStream(builder.DataBuffer.ToFullArray(), builder.DataBuffer.Position, builder.Offset)) {
                 File.WriteAllBytes(filePath, ms.ToArray());
             }
         }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using FlatBuffers;
+using Google.FlatBuffers;
 using System.IO;
 
 using CameraShooting.Save;
@@ -98,7 +98,7 @@ namespace CameraShooting
 
             // Only the finished slice of the builder's buffer is written, from DataBuffer.Position
             // for builder.Offset bytes.
-            using (var ms = new MemoryStream(builder.DataBuffer.Data, builder.DataBuffer.Position, builder.Offset))
+            using (var ms = new MemoryStream(builder.DataBuffer.ToFullArray(), builder.DataBuffer.Position, builder.Offset))
             {
                 File.WriteAllBytes(path, ms.ToArray());
             }
