@@ -100,7 +100,7 @@ public static class Scenes
 		MakeText (timeUp.gameObject, "TimeUp", "Time Up!");
 
 		var dialog = MakeAnimated ("ResultDialog", true);
-		dialog.clips ["Show"] = new [] { (0.5f, "Appear", (string)null) };
+		dialog.clips ["Show"] = new [] { (0f, "Appear", (string)null) };
 		dialog.clips ["Dismiss"] = Shown (-1, 0.5f, "HideDialog");
 		var panels = dialog.gameObject.AddComponent<PanelDialogController> ();
 		panels.controller = state;
