@@ -1,6 +1,8 @@
 // The host's input and output: typed lines become frames, taps and button presses, and the screen
-// is printed as the scene, the game state and each visible, non-empty Text.
+// is printed as the scene, the game state, where the enemies are and each visible, non-empty
+// Text.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using CameraShooting;
@@ -15,7 +17,7 @@ public static class Player
 	{
 		var words = line.Trim ().Split (' ', StringSplitOptions.RemoveEmptyEntries);
 		string said;
-		if (words.Length == 2 && words [0] == "wait" && float.TryParse (words [1], out var seconds)) {
+		if (words.Length == 2 && words [0] == "wait" && float.TryParse (words [1], NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds)) {
 			Wait (seconds);
 			said = "";
 		} else if (words.Length == 1 && words [0] == "tap") {
@@ -85,6 +87,10 @@ public static class Player
 			screen.Append (" (" + controller.GetComponent<GameStateController> ().GameState + ")");
 		}
 		screen.AppendLine ();
+		var enemies = Engine.Live<EnemyController> ();
+		if (enemies.Count > 0) {
+			screen.AppendLine ("Enemies at: " + string.Join (" ", enemies.Select (e => (Vector2)e.transform.position)));
+		}
 		foreach (var text in Engine.Live<Text> ().Where (t => t.text != "" && IsVisible (t))) {
 			var button = text.GetComponentInParent<Button> ();
 			screen.AppendLine (text.name + ": " + text.text + (button != null && !button.interactable ? " (disabled)" : ""));

@@ -82,7 +82,7 @@ public static class Scenes
 		fade.clips ["FadeOut"] = new [] { (1f, "OnAnimationFinished", "FadeOut") };
 
 		var mission = MakeAnimated ("MissionPanel", true);
-		mission.clips ["Show"] = Shown (0, 2, "Mission");
+		mission.clips ["Show"] = Shown (2, "Mission");
 		state.stageText = MakeText (mission.gameObject, "Stage", "");
 		state.enemyQuotaText = MakeText (mission.gameObject, "EnemyQuota", "");
 		state.comboQuotaText = MakeText (mission.gameObject, "ComboQuota", "");
@@ -96,12 +96,12 @@ public static class Scenes
 		MakeText (readyGo.gameObject, "ReadyGo", "Ready... Go!");
 
 		var timeUp = MakeAnimated ("TimeUp", true);
-		timeUp.clips ["Show"] = Shown (0, 1.5f, "TimeUp");
+		timeUp.clips ["Show"] = Shown (1.5f, "TimeUp");
 		MakeText (timeUp.gameObject, "TimeUp", "Time Up!");
 
 		var dialog = MakeAnimated ("ResultDialog", true);
 		dialog.clips ["Show"] = new [] { (0f, "Appear", (string)null) };
-		dialog.clips ["Dismiss"] = Shown (-1, 0.5f, "HideDialog");
+		dialog.clips ["Dismiss"] = new [] { (0.5f, "Disappear", (string)null), (0.5f, "OnAnimationFinished", "HideDialog") };
 		var panels = dialog.gameObject.AddComponent<PanelDialogController> ();
 		panels.controller = state;
 		panels.ad = dialog.gameObject.AddComponent<UnityAdsRewarded> ();
@@ -120,12 +120,9 @@ public static class Scenes
 		state.webCameraController = webCamera;
 	}
 
-	/// <summary>A clip that shows the object's content from appear (none when negative) until it reports finished.</summary>
-	static (float, string, string)[] Shown (float appear, float finished, string what)
-	{
-		var end = new [] { (finished, "Disappear", (string)null), (finished, "OnAnimationFinished", what) };
-		return appear < 0 ? end : new [] { (appear, "Appear", (string)null), end [0], end [1] };
-	}
+	/// <summary>A clip that shows the object's content until it reports finished.</summary>
+	static (float, string, string)[] Shown (float finished, string what) =>
+		new [] { (0f, "Appear", null), (finished, "Disappear", null), (finished, "OnAnimationFinished", what) };
 
 	static Camera MakeCamera ()
 	{
