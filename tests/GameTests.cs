@@ -29,7 +29,9 @@ public abstract class PlayTest : IDisposable
 
 	public void Dispose () => Directory.Delete (folder, true);
 
-	protected static GameStateController State => GameObject.FindGameObjectWithTag ("GameController").GetComponent<GameStateController> ();
+	protected static T Controller<T> () => GameObject.FindGameObjectWithTag ("GameController").GetComponent<T> ();
+
+	protected static GameStateController State => Controller<GameStateController> ();
 
 	protected static string Text (string name) => Engine.Live<Text> ().First (t => t.name == name).text;
 
@@ -126,7 +128,7 @@ public class GameTests : PlayTest
 	public void EnemiesAppearInsideTheAreaUpToTheLimitAndAreReused ()
 	{
 		StartGame ();
-		var area = GameObject.FindGameObjectWithTag ("GameController").GetComponent<StageAreaController> ();
+		var area = Controller<StageAreaController> ();
 		var seen = new System.Collections.Generic.HashSet<EnemyController> ();
 		var taps = 0;
 		for (var i = 0; i < 20 * Engine.FramesPerSecond; i++) {

@@ -26,7 +26,7 @@ public class RuleTests : PlayTest
 		Engine.Begin ("StartScene");
 		Assert.Equal ((500, 4), (HighScoreController.Instance.Score, HighScoreController.Instance.Level));
 		Engine.Step ();
-		Assert.Equal ("", Player.Click ("ResetHighScoreButton"));
+		Click ("ResetHighScoreButton");
 		Assert.False (File.Exists (HighScoreController.Instance.FilePath));
 	}
 
@@ -35,9 +35,9 @@ public class RuleTests : PlayTest
 	[InlineData (720, 1280)]
 	public void ComboLabelStaysInsideTheScreenAtAnEdge (float x, float y)
 	{
-		Player.Click ("NewGameButton");
+		Click ("NewGameButton");
 		Engine.Step ();
-		var score = GameObject.FindGameObjectWithTag ("GameController").GetComponent<ScoreController> ();
+		var score = Controller<ScoreController> ();
 		score.AddCombo (new Vector2 (x, y));
 		score.AddCombo (new Vector2 (x, y));
 		var corners = new Vector3 [4];
