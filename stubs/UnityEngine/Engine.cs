@@ -76,7 +76,7 @@ namespace UnityEngine
 		/// <summary>The T components on the scene's active objects, in the order the objects were made.</summary>
 		public static List<T> Live<T> () where T : Behaviour => objects.Where (g => g.activeInHierarchy).SelectMany (g => g.components.OfType<T> ()).ToList ();
 
-		static bool IsLive (Behaviour behaviour) => !behaviour.destroyed && behaviour.gameObject.activeInHierarchy && (!(behaviour is MonoBehaviour m) || m.awoken);
+		static bool IsLive (MonoBehaviour behaviour) => !behaviour.destroyed && behaviour.gameObject.activeInHierarchy && behaviour.awoken;
 
 		static void Load (string name)
 		{
