@@ -167,9 +167,11 @@ public static class Scenes
 
 	static ResultPanelController MakeResultPanel (GameObject dialog, string name)
 	{
-		var panel = new GameObject (name);
-		panel.transform.parent = dialog.transform;
-		var controller = panel.AddComponent<ResultPanelController> ();
+		var holder = new GameObject (name);
+		holder.transform.parent = dialog.transform;
+		var controller = holder.AddComponent<ResultPanelController> ();
+		var panel = new GameObject ("Panel");
+		panel.transform.parent = holder.transform;
 		controller.panel = panel;
 		MakeText (panel, "Title", "");
 		foreach (var what in new [] { "Positive", "Negative", "Neutral" }) {

@@ -18,8 +18,6 @@ namespace CameraShooting
 		void Awake ()
 		{
 			controller = GetComponentInParent<PanelDialogController> ();
-			// Hidden at Awake so that it starts closed before any ShowResult call.
-			panel.SetActive (false);
 			titleText = GetComponentInChildren<Text> ();
 			var buttons = GetComponentsInChildren<Button> ();
 			foreach (var button in buttons) {
@@ -37,6 +35,9 @@ namespace CameraShooting
 					break;
 				}
 			}
+			// Hidden at Awake so that it starts closed before any ShowResult call; after the
+			// search, which skips inactive children.
+			panel.SetActive (false);
 		}
 
 		public void SetUp (string title, string positive, string negative, string neutral = null)
