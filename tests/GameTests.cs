@@ -240,6 +240,31 @@ public class GameTests : PlayTest
 	}
 
 	[Fact]
+	public void ContinuedStageAsksForItsComboQuotaAgain ()
+	{
+		ContinueDataController.Instance.WriteContinueData (0, 4);
+		Engine.Begin ("StartScene");
+		Engine.Step ();
+		Click ("ContinueButton");
+		Reach (GameState.RUNNING);
+		for (var i = 0; i < 3; i++) {
+			Enemy ();
+			Assert.Equal ("", Player.Tap ());
+		}
+		Reach (GameState.RESULT);
+		Advertisement.answer = ShowResult.Finished;
+		Click ("PositiveButton");
+		Reach (GameState.RUNNING);
+		for (var i = 0; i < 5; i++) {
+			Enemy ();
+			Assert.Equal ("", Player.Tap ());
+			Player.Miss ();
+		}
+		Reach (GameState.RESULT);
+		Assert.Equal ("Game Over", Text ("Title"));
+	}
+
+	[Fact]
 	public void AnimationCallbackThrowsWithoutAReceiver ()
 	{
 		Engine.RegisterScene ("Bare", () => {

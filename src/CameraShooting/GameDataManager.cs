@@ -61,6 +61,8 @@ namespace CameraShooting {
             // これによってEnemySpawnController.InitializePool()で生成するスライムの数が決まる
             // Time.timeは再生の度に0になるのでセーブすると不正確な値になってしまう
             Combo = 0;
+            // The retried stage's combo quota must be reached again.
+            MaxCombo = 0;
             BeatedEnemies = 0;
             Level = recentData.Level;
             Quota.SetLevel(Level);
