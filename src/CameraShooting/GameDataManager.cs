@@ -35,7 +35,7 @@ namespace CameraShooting {
         public void ResetAll() {
             Score = 0;
             Combo = 0;
-            MaxCombo = 0;;
+            MaxCombo = 0;
             Level = 1;	// 固定
 			Quota.SetLevel(Level);
             BeatedEnemies = 0;
@@ -48,7 +48,7 @@ namespace CameraShooting {
         public void GoToNextStage() {
             Combo = 0;
             // MaxCombo counts per stage because the quota check in IsClear uses it.
-            MaxCombo = 0;;
+            MaxCombo = 0;
             BeatedEnemies = 0;
             Level++;
 			Quota.SetLevel(Level);
