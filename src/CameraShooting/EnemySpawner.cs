@@ -82,7 +82,7 @@ namespace CameraShooting
 		public void GenerateEnemy ()
 		{
 			var position = stageController.GeneratePositionWithSize (width, height);
-			var obj = Instantiate (enemyPrefab, position, Quaternion.identity) as GameObject;
+			var obj = Instantiate (enemyPrefab, position, Quaternion.identity);
 			var controller = obj.GetComponent<EnemyController> ();
 			obj.transform.parent = enemyStack.transform;
 			enemyList.Add (controller);
