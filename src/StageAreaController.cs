@@ -49,8 +49,7 @@ public class StageAreaController : MonoBehaviour
 	{	
 		var rect = ComputeRectWithSize (width, height);
 
-		var position = new Vector3 (Random.Range (rect.x, rect.width), Random.Range (rect.y, rect.height), 0f);
-		return position;
+		return new Vector3 (Random.Range (rect.x, rect.width), Random.Range (rect.y, rect.height), 0f);
 	}
 
 	public Rect GetMovableArea (float width, float height)

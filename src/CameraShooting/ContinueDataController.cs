@@ -14,8 +14,7 @@ namespace CameraShooting {
         }
 
         public bool HasContinueData() {
-            bool exists = File.Exists(filePath);
-            return exists;
+            return File.Exists(filePath);
         }
 
         public ContinueData ReadContinueData() {

@@ -102,8 +102,7 @@ namespace CameraShooting
             x = Mathf.Clamp(x, movableArea.x, movableArea.width);
             float y = Random.Range(current.y - this.movableRange, current.y + this.movableRange);
             y = Mathf.Clamp(y, movableArea.y, movableArea.height);
-            Vector3 next = new Vector3(x, y, current.z);
-            return next;
+            return new Vector3(x, y, current.z);
         }
 
         /// <summary>
