@@ -101,7 +101,7 @@ public static class Scenes
 
 		var dialog = MakeAnimated ("ResultDialog", true);
 		dialog.clips ["Show"] = new [] { (0f, "Appear", (string)null) };
-		dialog.clips ["Dismiss"] = new [] { (0.5f, "Disappear", (string)null), (0.5f, "OnAnimationFinished", "HideDialog") };
+		dialog.clips ["Dismiss"] = new [] { (0.5f, "Disappear", null), (0.5f, "OnAnimationFinished", "HideDialog") };
 		var panels = dialog.gameObject.AddComponent<PanelDialogController> ();
 		panels.controller = state;
 		panels.ad = dialog.gameObject.AddComponent<UnityAdsRewarded> ();

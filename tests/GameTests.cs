@@ -140,7 +140,7 @@ public class GameTests : PlayTest
 				Assert.InRange (enemy.transform.position.x, area.left, area.right);
 				Assert.InRange (enemy.transform.position.y, area.bottom, area.top);
 			}
-			if (i % 30 == 0 && enemies.Count > 0 && Player.Tap () == "") {
+			if (i % Engine.FramesPerSecond == 0 && enemies.Count > 0 && Player.Tap () == "") {
 				taps++;
 			}
 		}
